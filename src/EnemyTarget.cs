@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class EnemyTarget : MonoBehaviour
+{
+    public Transform TargetPoint;
+}
