@@ -262,9 +262,10 @@ public static class Scenes
         {
             PlayerShooting gun = Gun(guns[i], player.transform, bullet, i == 2);
             gun.playerController = controller;
-            gun.ammoAmountUI = Label(guns[i] + "Ammo", hud);
-            weapons[i] = new Weapons { id = i, WeaponPrefab = gun.gameObject, AmmonAmountUI = gun.ammoAmountUI, weaponButton = Add<Image>(guns[i] + "Icon", hud).gameObject };
-            weapons[i].weaponButton.GetComponent<Image>().sprite = new Sprite(guns[i]);
+            Image icon = Add<Image>(guns[i] + "Icon", hud);
+            icon.sprite = new Sprite(guns[i]);
+            gun.ammoAmountUI = Label(guns[i] + "Ammo", icon.transform);
+            weapons[i] = new Weapons { id = i, WeaponPrefab = gun.gameObject, AmmonAmountUI = gun.ammoAmountUI, weaponButton = icon.gameObject };
         }
         player.GetComponent<WeaponController>().weapons = weapons;
         var guards = new Guards[2];

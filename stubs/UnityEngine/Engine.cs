@@ -23,7 +23,11 @@ namespace UnityEngine
         public static string sceneName { get; private set; }
         public static bool quit { get; internal set; }
 
-        public static void AddScene(string name, Action build) { scenes.Add(new KeyValuePair<string, Action>(name, build)); }
+        public static void AddScene(string name, Action build)
+        {
+            scenes.RemoveAll(s => s.Key == name);
+            scenes.Add(new KeyValuePair<string, Action>(name, build));
+        }
         internal static string SceneAt(int index) { return scenes[index].Key; }
 
         /// <summary>Marks an object tree as an asset (a prefab): never updated, only copied.</summary>

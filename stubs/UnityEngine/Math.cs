@@ -72,6 +72,7 @@ namespace UnityEngine
 
         public static Quaternion LookRotation(Vector3 forward)
         {
+            if (forward.sqrMagnitude < 1e-10f) return identity;
             Num.Vector3 f = Num.Vector3.Normalize(forward.N), up = Num.Vector3.UnitY;
             if (Math.Abs(Num.Vector3.Dot(f, up)) > 0.9999f) up = Num.Vector3.UnitZ;
             Num.Vector3 right = Num.Vector3.Normalize(Num.Vector3.Cross(up, f));
