@@ -579,8 +579,7 @@ public class ShopItem : MonoBehaviour
     public void OnClickItem()
     {
 
-        // isBought is set only by the Open setters, so tiles bought during this visit are not
-        // flagged by it.
+        // An owned tile, opened as owned or bought during this visit, sells nothing.
         if (isWeapon && !isBought)
         {
             BuyWeapon(shopWeapon);
@@ -613,6 +612,7 @@ public class ShopItem : MonoBehaviour
             // The new weapon is added already active. shop.WeaponBought runs afterwards so the
             // tutorial save includes it.
             shop.playerData.weapons.Add(weapon);
+            isBought = true;
 
             shop.WeaponBought();
         }
