@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Runtime.CompilerServices;
 using System.Reflection;
 using System.Text;
 using UnityEngine;
@@ -11,17 +13,24 @@ using Xunit;
 /// static state as a new process has it.</summary>
 public class Session
 {
+    static Dictionary<FieldInfo, object> start;
     public readonly string Save = Directory.CreateTempSubdirectory("save").FullName;
 
     public Session(string scene = "Menu")
     {
         Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", Save);
-        foreach (Type t in typeof(PlayerInfo).Assembly.GetTypes())
+        if (start == null)
         {
-            foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-                if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, null);
-            if (t.TypeInitializer != null) t.TypeInitializer.Invoke(null, null);
+            start = new Dictionary<FieldInfo, object>();
+            foreach (Type t in typeof(PlayerInfo).Assembly.GetTypes())
+            {
+                RuntimeHelpers.RunClassConstructor(t.TypeHandle);
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                    if (!f.IsLiteral && !f.IsInitOnly) start[f] = f.GetValue(null);
+            }
         }
+        foreach (KeyValuePair<FieldInfo, object> p in start)
+            p.Key.SetValue(null, p.Value == null || p.Value is string || p.Value.GetType().IsValueType ? p.Value : Activator.CreateInstance(p.Value.GetType()));
         foreach (string b in new[] { "Fire1" }) Input.SetButton(b, false);
         Host.Start(scene);
     }
