@@ -6,19 +6,6 @@ using Xunit;
 
 public class MenuTests
 {
-    // A session restarted at SCENE with a save written by the game's PlayerInfo, then changed.
-    static Session At(string scene, Action<PlayerData> change)
-    {
-        var s = new Session("Menu");
-        var info = new PlayerInfo();
-        info.CreatePlayerData();
-        PlayerData d = info.GetPlayerData();
-        change(d);
-        info.SetPlayerData(d);
-        Host.Start(scene);
-        return s;
-    }
-
     static string Popup(Session s) { s.Do("wait 0.6"); return s.Show(); }
 
     [Fact]
@@ -34,7 +21,7 @@ public class MenuTests
         PlayerData d = s.Saved();
         Assert.Equal((1, 10, 200f, 200f, 2), (d.level, d.coins, d.hp, d.maxHP, d.mines.Count));
 
-        s = At("Menu", p => p.coins = 77);
+        s = Session.With("Menu", p => p.coins = 77);
         Assert.Contains("Continue: button\n", s.Show());
         s.Do("click NewGame");
         Assert.Contains("Content: \"Start a new game? Your current progress will be lost.\"\n", Popup(s));
@@ -63,7 +50,7 @@ public class MenuTests
     [Fact]
     public void LevelSelectShowsTheSaveAndTheTutorialPopups()
     {
-        var s = At("StartLevel", p => { p.level = 3; p.coins = 2; p.crystals = 5; p.points = 120; });
+        var s = Session.With("StartLevel", p => { p.level = 3; p.coins = 2; p.crystals = 5; p.points = 120; });
         string shown = s.Show();
         foreach (string t in new[] { "Coins: \"2\"", "Crystals: \"5\"", "Score: \"120\"", "Level1: toggle off\n", "Done1: image done",
             "Level2: toggle off\n", "Done2: image done", "Level3: toggle on\n", "Level4: toggle off (not interactable)" }) Assert.Contains(t, shown);
@@ -76,12 +63,12 @@ public class MenuTests
         s.Do("click OK");
         Assert.Contains("ShopWindow", s.Do("list ShopWindow"));
 
-        s = At("StartLevel", p => { p.tutorials.buyWeapon = true; p.tutorials.page = 2; });
+        s = Session.With("StartLevel", p => { p.tutorials.buyWeapon = true; p.tutorials.page = 2; });
         Assert.Contains("Content: \"Your weapon needs ammo. Go to Equipment and buy some.\"\n", Popup(s));
         s.Do("click OK");
         Assert.Contains("EquipWindow", s.Do("list EquipWindow"));
 
-        s = At("StartLevel", p => { p.tutorials.buyWeapon = p.tutorials.buyAmmo = true; });
+        s = Session.With("StartLevel", p => { p.tutorials.buyWeapon = p.tutorials.buyAmmo = true; });
         Assert.Contains("Content: \"You have enough coins to hire a guard. Go to Equipment and hire one!\"\n", Popup(s));
         s.Do("click OK");
         Assert.Contains("EquipWindow", s.Do("list EquipWindow"));
@@ -91,14 +78,14 @@ public class MenuTests
     public void PlayLoadsTheSelectedLevelsSceneOrWarnsAboutAnUnarmedGuard()
     {
         Action<PlayerData> armed = p => { p.level = 6; p.tutorials.buyWeapon = p.tutorials.buyGuard = true; };
-        var s = At("StartLevel", armed);
+        var s = Session.With("StartLevel", armed);
         s.Do("click Level1\nclick Play");
         Assert.StartsWith("Level01", s.Show());
-        s = At("StartLevel", armed);
+        s = Session.With("StartLevel", armed);
         s.Do("click Level6\nclick Play");
         Assert.StartsWith("BossMapScene", s.Show());
 
-        s = At("StartLevel", p => { armed(p); p.guards.Add(new GuardData { id = 0, hp = 200 }); });
+        s = Session.With("StartLevel", p => { armed(p); p.guards.Add(new GuardData { id = 0, hp = 200 }); });
         s.Do("click Play");
         Assert.Contains("Content: \"One of your guards has no weapon. Go to Equipment and give it one.\"\n", Popup(s));
         s.Do("click OK");

@@ -31,8 +31,38 @@ public class Session
         }
         foreach (KeyValuePair<FieldInfo, object> p in start)
             p.Key.SetValue(null, p.Value == null || p.Value is string || p.Value.GetType().IsValueType ? p.Value : Activator.CreateInstance(p.Value.GetType()));
-        foreach (string b in new[] { "Fire1" }) Input.SetButton(b, false);
+        Input.SetButton("Fire1", false);
+        Input.SetAxis("Horizontal", 0f);
+        Input.SetAxis("Vertical", 0f);
+        Input.mousePosition = Vector3.zero;
         Host.Start(scene);
+    }
+
+    /// <summary>A session restarted at SCENE with a new game's save, changed and written by the game's PlayerInfo.</summary>
+    public static Session With(string scene, Action<PlayerData> change)
+    {
+        var s = new Session();
+        var info = new PlayerInfo();
+        info.CreatePlayerData();
+        PlayerData d = info.GetPlayerData();
+        change(d);
+        info.SetPlayerData(d);
+        Host.Start(scene);
+        return s;
+    }
+
+    /// <summary>That level played from the level select screen, with the Rifle's 30 rounds and the shop tutorials done.</summary>
+    public static Session Play(int level, Action<PlayerData> change = null)
+    {
+        Session s = With("StartLevel", d =>
+        {
+            d.level = level;
+            d.tutorials.buyWeapon = d.tutorials.buyGuard = true;
+            d.weapons.Add(new WeaponData { id = 0, active = true, ammo = 30 });
+            change?.Invoke(d);
+        });
+        s.Do("click Level" + level + "\nclick Play");
+        return s;
     }
 
     /// <summary>Runs the commands, one a line; returns what they print.</summary>

@@ -3,18 +3,7 @@ using Xunit;
 
 public class ShopTests
 {
-    // A new game whose save is then changed through the game's PlayerInfo.
-    static Session At(Action<PlayerData> edit)
-    {
-        var g = new Session();
-        g.Do("click NewGame");
-        var p = new PlayerInfo();
-        PlayerData d = p.GetPlayerData();
-        d.tutorials.page = 2;
-        edit(d);
-        p.SetPlayerData(d);
-        return g;
-    }
+    static Session At(Action<PlayerData> edit) { return Session.With("StartLevel", d => { d.tutorials.page = 2; edit(d); }); }
 
     static WeaponData W(int id, int ammo, bool on) { return new WeaponData { id = id, ammo = ammo, active = on }; }
 

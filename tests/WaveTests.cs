@@ -6,23 +6,6 @@ using Xunit;
 
 public class WaveTests
 {
-    // A level started from the level select screen, with a save written by the game's PlayerInfo.
-    static Session Play(int level, Action<PlayerData> edit = null)
-    {
-        var s = new Session("Menu");
-        var p = new PlayerInfo();
-        p.CreatePlayerData();
-        PlayerData d = p.GetPlayerData();
-        d.level = level;
-        d.tutorials.buyWeapon = d.tutorials.buyGuard = true;
-        d.weapons.Add(new WeaponData { id = 0, active = true, ammo = 30 });
-        edit?.Invoke(d);
-        p.SetPlayerData(d);
-        Host.Start("StartLevel");
-        s.Do("click Level" + level + "\nclick Play");
-        return s;
-    }
-
     // Positions of the listed objects, as list prints them.
     static string[] At(Session s, string name) { return s.Do("list " + name).Split('\n', StringSplitOptions.RemoveEmptyEntries).Select(l => l.Substring(l.IndexOf(" (") + 1)).ToArray(); }
 
@@ -33,7 +16,7 @@ public class WaveTests
     [Fact]
     public void WavesSpawnThePoolThenScalapendrasThenBosses()
     {
-        var s = Play(4);
+        var s = Session.Play(4);
         string[] points = At(s, "SpawnPoint");
         s.Do("wait 0.9");
         Assert.Empty(At(s, "Zombie"));
@@ -43,7 +26,7 @@ public class WaveTests
         Assert.Equal(At(s, "Zombie").Concat(At(s, "Runner")).OrderBy(p => p), At(s, "AppearFX").OrderBy(p => p));
         Assert.Equal((4, 4), (Em().enemyCounter, EnemyManager.enemyList.Count));
 
-        s = Play(2);
+        s = Session.Play(2);
         s.Do("wait 2.9");
         Assert.Contains("FlashText: \"\"", s.Show());
         Assert.Empty(At(s, "Scalapendra("));
@@ -54,7 +37,7 @@ public class WaveTests
         Assert.Equal("scalapendras", Session.Find<Animator>("FaceIcon").state);
         Assert.Equal(new[] { "(-10.0, 0.0, 15.0)", "(-10.0, 0.0, 15.0)", "(10.0, 0.0, 15.0)", "(10.0, 0.0, 15.0)" }, At(s, "Scalapendra(").OrderBy(p => p));
 
-        s = Play(3);
+        s = Session.Play(3);
         s.Do("axis -1 1\nwait 1\naxis 0 0\nwait 4.1");
         Assert.Empty(At(s, "Zombie"));
         Assert.Equal(new[] { "(20.0, 0.0, -20.0)", "(24.0, 0.0, -20.0)" }, At(s, "Boss1(").OrderBy(p => p));
@@ -66,7 +49,7 @@ public class WaveTests
     [Fact]
     public void AxesMoveThePlayerAndTheMouseTurnsIt()
     {
-        var s = Play(1);
+        var s = Session.Play(1);
         s.Do("axis 1 0\nwait 1\naxis 0 -1\nwait 0.5\naxis 0 0\nwait 0.1");
         Assert.Contains("Player (6.0, 0.0, -3.0)", s.Do("list Player"));
         s.Do("mouse 6 10\nwait 0.02");
@@ -78,7 +61,7 @@ public class WaveTests
     [Fact]
     public void FireShootsBulletsThatKillUntilTheAmmoIsOut()
     {
-        var s = Play(1, d => d.weapons[0].ammo = 6);
+        var s = Session.Play(1, d => d.weapons[0].ammo = 6);
         s.Do("wait 3.6");
         Vector3 z = EnemyManager.enemyList[0].transform.position;
         s.Do($"mouse {z.x} {z.z}\nwait 0.02\nhold Fire1\nwait 0.5");
@@ -97,7 +80,7 @@ public class WaveTests
     [Fact]
     public void HiredGuardKillsTheEnemiesInItsRange()
     {
-        var s = Play(1, d => d.guards.Add(new GuardData { id = 0, hp = 200, weapons = new WeaponData { id = 0, active = true } }));
+        var s = Session.Play(1, d => d.guards.Add(new GuardData { id = 0, hp = 200, weapons = new WeaponData { id = 0, active = true } }));
         Assert.Equal("(-2.0, 0.0, -2.0)", At(s, "Guard1")[0]);
         Assert.Empty(At(s, "Guard2"));
         s.Do("wait 6");
@@ -109,7 +92,7 @@ public class WaveTests
     [Fact]
     public void BombsCountDownAndBlastTheEnemiesNearby()
     {
-        var s = Play(1, d => { d.mines[0].count = 1; d.mines[1].count = 1; });
+        var s = Session.Play(1, d => { d.mines[0].count = 1; d.mines[1].count = 1; });
         s.Do("wait 3.6");
         Vector3 z = EnemyManager.enemyList[0].transform.position;
         s.Do($"axis {Math.Sign(z.x)} {Math.Sign(z.z)}\nwait 1.6\naxis 0 0\nclick FireBomb\nkey Q");
@@ -133,7 +116,7 @@ public class WaveTests
     [Fact]
     public void SetLevelParsesThePoolAndFieldsAndRejectsARepeatedId()
     {
-        Play(1);
+        Session.Play(1);
         EnemyManager em = Em();
         em.EnemyIdsDic.Clear();
         em.setLevel(5);
@@ -150,7 +133,7 @@ public class WaveTests
     [Fact]
     public void RandomEnemyIdIsTheHighestCountLastOnATieAndZeroWhenEmpty()
     {
-        Play(1);
+        Session.Play(1);
         EnemyManager em = Em();
         em.EnemyIdsDic = new Dictionary<int, int> { { 2, 5 }, { 1, 1 } };
         Assert.Equal(2, em.GetRandomEnemyId());
@@ -163,7 +146,7 @@ public class WaveTests
     [Fact]
     public void ClosestEnemyIsTheNearestAppearedOneInRangeElseNull()
     {
-        var s = Play(1);
+        var s = Session.Play(1);
         EnemyManager em = Em();
         Transform from = Session.Find("StarPoint1").transform;
         Assert.Null(EnemyManager.GetClosestEnemy(from, 100));
@@ -181,7 +164,7 @@ public class WaveTests
     [Fact]
     public void BombHitsAtMostFiveFireOrTenPlasmaEnemiesInRange()
     {
-        var s = Play(1, d => { d.mines[0].count = 1; d.mines[1].count = 1; });
+        var s = Session.Play(1, d => { d.mines[0].count = 1; d.mines[1].count = 1; });
         EnemyManager em = Em();
         Vector3 p1 = Pos("SpawnPoint1");
         Func<int> near = () => EnemyManager.enemyList.Count(e => e.transform.position == p1);
@@ -202,7 +185,7 @@ public class WaveTests
     [Fact]
     public void BombHurtsABoss20PerHitAndKeepsHittingIt()
     {
-        var s = Play(7, d => d.mines[0].count = 1);
+        var s = Session.Play(7, d => d.mines[0].count = 1);
         s.Do("wait 2.1");
         Vector3 b = Pos("Boss2(Clone)");
         s.Do($"axis {Math.Sign(b.x)} {Math.Sign(b.z)}\nwait 3.8\naxis 0 0\nkey Q\nwait 3.1");
