@@ -166,6 +166,6 @@ namespace UnityEngine
             catch (TargetInvocationException e) { Report(e.InnerException); }
         }
 
-        public static void Report(Exception e) { Console.WriteLine(e.GetType().Name + ": " + e.Message); }
+        internal static void Report(Exception e) { Console.WriteLine(e.GetType().Name + ": " + e.Message); }
     }
 }
