@@ -64,7 +64,7 @@ public static class Scenes
         popup.AddComponent<CanvasGroup>().alpha = 0f;
         Label("Content", popup.transform);
         foreach (string b in buttons) Btn(b, popup.transform);
-        return Engine.Prefab(popup);
+        return popup;
     }
 
     static void PreLoaderScene()
@@ -177,7 +177,7 @@ public static class Scenes
         item.coinsPrice.sprite = new Sprite("coin");
         item.itemPrice = Label("Price", item.coinsPrice.transform);
         item.shopItemFrame = new Sprite("boughtFrame");
-        shop.ShopItemClosePrefab = Engine.Prefab(item.gameObject);
+        shop.ShopItemClosePrefab = item.gameObject;
 
         EquipWeapon row = Prefab("EquipWeapon", typeof(EquipWeapon)).GetComponent<EquipWeapon>();
         row.weaponPicture = Add<Image>("WeaponPicture", row.transform);
@@ -190,8 +190,8 @@ public static class Scenes
         tile.buyButton = Btn("Buy", tile.transform, tile.OnClickBuy).gameObject;
         tile.itemPrice = Label("Price", tile.buyButton.transform);
         tile.equipWeaponsContainer = Obj("Weapons", tile.transform).transform;
-        tile.equipWeaponPrefab = Engine.Prefab(row.gameObject);
-        shop.EquipItemClosePrefab = Engine.Prefab(tile.gameObject);
+        tile.equipWeaponPrefab = row.gameObject;
+        shop.EquipItemClosePrefab = tile.gameObject;
     }
 
     static ShopWeapon Weapon(int id, string name, int price, int ammo, float ammoPrice)

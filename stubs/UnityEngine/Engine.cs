@@ -30,11 +30,10 @@ namespace UnityEngine
         }
         internal static string SceneAt(int index) { return scenes[index].Key; }
 
-        /// <summary>Marks an object tree as an asset (a prefab): never updated, only copied.</summary>
+        /// <summary>Marks a root object as an asset (a prefab): it and its children are never updated, only copied.</summary>
         public static GameObject Prefab(GameObject go)
         {
             go.asset = true;
-            foreach (Transform child in go.transform.children) Prefab(child.gameObject);
             return go;
         }
 
