@@ -87,11 +87,11 @@ namespace UnityEngine
             var spheres = new List<SphereCollider>();
             foreach (GameObject go in Engine.Hierarchy())
                 if (go.activeInHierarchy)
-                {
-                    Rigidbody body = go.GetComponent<Rigidbody>();
-                    if (body != null) go.transform.position += body.velocity * Time.deltaTime;
-                }
-            foreach (Collider c in Live()) if (c is SphereCollider s) spheres.Add(s);
+                    foreach (Component c in go.components)
+                    {
+                        if (c is Rigidbody body) go.transform.position += body.velocity * Time.deltaTime;
+                        else if (c is SphereCollider sphere && sphere.enabled) spheres.Add(sphere);
+                    }
             var now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < spheres.Count; i++)
                 for (int j = i + 1; j < spheres.Count; j++)
