@@ -13,13 +13,20 @@ public class PlayerTests
         s.Do(FormattableString.Invariant($"axis {d.normalized.x} {d.normalized.z}\nwait {(d.magnitude - stop) / 6}\naxis 0 0\nmouse {to.x} {to.z}\nwait 0.04"));
     }
 
+    // The first enemy, once it has spawned, with the player walked up to it and facing it.
+    static EnemyHealth BesideFirstEnemy(Session s)
+    {
+        s.Do("wait 1.1");
+        EnemyHealth e = EnemyManager.enemyList[0];
+        Walk(s, e.transform.position, 2.5f);
+        return e;
+    }
+
     [Fact]
     public void FistPunchesTheEnemyInFrontForOneDamage()
     {
         var s = Session.Play(1);
-        s.Do("wait 1.1");
-        EnemyHealth e = EnemyManager.enemyList[0];
-        Walk(s, e.transform.position, 2.5f);
+        EnemyHealth e = BesideFirstEnemy(s);
         Assert.Equal("", s.Do("list FistHit"));
         s.Do("down Fist\nup Fist");
         Assert.StartsWith("FistHit(Clone)", s.Do("list FistHit"));
@@ -30,9 +37,7 @@ public class PlayerTests
     public void MutantAttackButtonFollowsThePressAndTheBlastHurtsInsideItsWindow()
     {
         var s = Session.Play(1);
-        s.Do("wait 1.1");
-        EnemyHealth e = EnemyManager.enemyList[0];
-        Walk(s, e.transform.position, 2.5f);
+        EnemyHealth e = BesideFirstEnemy(s);
         Assert.Contains("MutantAttack: image mutantOn", s.Do("down MutantAttack\nshow"));
         Assert.Equal("", s.Do("list MutantBlast"));
         Assert.Contains("MutantAttack: image mutantOff", s.Do("up MutantAttack\nshow"));
