@@ -10,5 +10,6 @@ public class BonusController : MonoBehaviour
         PlayerData playerData = GetComponent<PlayerInfo>().GetPlayerData();
         coins = playerData.coins;
         crystals = playerData.crystals;
+        ScoreManager.score = playerData.points;
     }
 }

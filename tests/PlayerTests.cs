@@ -81,7 +81,7 @@ public class PlayerTests
     [Fact]
     public void VictorySavesTheRunAndGoesToStartLevel()
     {
-        var s = Session.Play(1, d => { d.coins = 7; d.crystals = 3; d.mines[0].count = 2; d.mines[1].count = 1; d.weapons[0].ammo = 99;
+        var s = Session.Play(1, d => { d.points = 20; d.coins = 7; d.crystals = 3; d.mines[0].count = 2; d.mines[1].count = 1; d.weapons[0].ammo = 99;
             d.guards.Add(new GuardData { id = 0, hp = 200, weapons = new WeaponData { id = 0, active = true } }); });
         s.Do("key Q\nhold Fire1\nwait 0.5\nrelease Fire1\nwait 2.6");
         for (int i = 0; i < 30 && EnemyManager.enemyList.Count > 0; i++)
@@ -92,7 +92,7 @@ public class PlayerTests
         string shown = s.Do("release Fire1\nwait 1.1\nshow");
         Assert.Contains("EndText: \"You Win!\"", shown);
         PlayerData d = s.Saved();
-        Assert.Equal((2, 30, 7, 3, 1, 1, 1, 2), (d.level, d.points, d.coins, d.crystals, d.mines[0].count, d.mines[1].count, d.guards.Count, d.tutorials.page));
+        Assert.Equal((2, 50, 7, 3, 1, 1, 1, 2), (d.level, d.points, d.coins, d.crystals, d.mines[0].count, d.mines[1].count, d.guards.Count, d.tutorials.page));
         Assert.Contains($"RifleAmmo: \"{d.weapons[0].ammo}\"", shown);
         Assert.True(d.weapons[0].ammo < 99);
         Assert.Contains("Level2: toggle on", s.Do("wait 4\nshow"));
