@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Xml.Serialization;
 
@@ -145,7 +146,7 @@ public class EnemyManager : MonoBehaviour {
         // loop just waits, so the wave runs longer. With ScalapedraTime 10 and frequency 2,
         // batches spawn at timer 0, 2.0, 4.0, 6.1 and 8.1. The next value, about 10.1, ends the
         // loop after five batches.
-        while (timer <= ScalapedraTime)
+        while (timer <= ScalapedraTime && !bossDone)
         {
             
             if (enemyList.Count() <= maxEnemyShown)
@@ -438,14 +439,14 @@ public class EnemyManager : MonoBehaviour {
 
         }
         maxEnemyCountatOnce = int.Parse(data[2]);
-        spawnTime = float.Parse(data[3]);
+        spawnTime = float.Parse(data[3], CultureInfo.InvariantCulture);
         isScalapendra = Boolean.Parse(data[4]);
-        ScalapendraInitDelay = float.Parse(data[5]);
-        ScalapendrasAmount = float.Parse(data[6]);
-        ScalapendrasFequance = float.Parse(data[7]);
-        ScalapedraTime = float.Parse(data[8]);
+        ScalapendraInitDelay = float.Parse(data[5], CultureInfo.InvariantCulture);
+        ScalapendrasAmount = float.Parse(data[6], CultureInfo.InvariantCulture);
+        ScalapendrasFequance = float.Parse(data[7], CultureInfo.InvariantCulture);
+        ScalapedraTime = float.Parse(data[8], CultureInfo.InvariantCulture);
         isBoss = bool.Parse(data[9]);
-        bossInitDelay = float.Parse(data[10]);
+        bossInitDelay = float.Parse(data[10], CultureInfo.InvariantCulture);
         bossId = int.Parse(data[11]);
     }
 

@@ -19,7 +19,7 @@ public class FistCollider : MonoBehaviour
 		{
 			var instance = Instantiate(FistHitFX, other.contacts[0].point, Quaternion.identity) as GameObject;
 
-			other.gameObject.GetComponent<EnemyHealth>().TakeDamage(1);
+			other.gameObject.GetComponent<EnemyHealth>().TakeDamage(attackDamage);
 			Dead();
 		}
 	}

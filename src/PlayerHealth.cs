@@ -31,11 +31,12 @@ public class PlayerHealth : MonoBehaviour
 
 	void Awake ()
 	{
-		// With a PlayerInfo, starting health and the bar's maximum come from the save, so a save
-		// is expected to exist. Without one, the inspector value of startingHealth is used.
+		// With a PlayerInfo and a readable save, starting health and the bar's maximum come from
+		// the save. Otherwise the inspector value of startingHealth is used.
 		if(playerInfo != null)
-		{
 			playerData = playerInfo.GetPlayerData();
+		if(playerData != null)
+		{
 			startingHealth = (int)playerData.hp;
 			healthSlider.maxValue = playerData.maxHP;
 			healthSlider.value = startingHealth;

@@ -428,6 +428,10 @@ public class Shop : MonoBehaviour
                             int index = playerData.weapons.FindIndex((x => x.id == itemChild.weaponID));
                             playerData.weapons[index].active = true;
                         }
+                        else
+                        {
+                            playerData.weapons.Find(x => x.id == itemChild.weaponID).active = false;
+                        }
 
                     }
 

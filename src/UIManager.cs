@@ -178,14 +178,14 @@ public class UIManager : MonoBehaviour
         }
 
 
-        foreach( GuardData guardData in tempPlayerData.guards)
+        foreach( GuardData guardData in tempPlayerData.guards.ToArray())
         {
             int currentGuardHealth = playerHealth.GetComponent<GuardsManager>().GetGuadById(guardData.id).guardGO.GetComponent<PlayerHealth>().currentHealth;
             if (currentGuardHealth <= 0)
             {
-                int indexOfRemovingItem = tempPlayerData.guards.FindIndex(item => item.id == guardData.id);
-                // Dead guards are marked null and removed after the loop, because removing inside
-                // the foreach would throw.
+                int indexOfRemovingItem = tempPlayerData.guards.FindIndex(item => item != null && item.id == guardData.id);
+                // The loop runs over a copy, so marking a dead guard null does not break it; the
+                // marked guards are removed after the loop.
                 tempPlayerData.guards[indexOfRemovingItem] = null;
             }
         }
