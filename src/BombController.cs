@@ -108,12 +108,12 @@ public class BombController : MonoBehaviour {
 
         if(isFireBomb){
             hits = explosionFireHits;
-            GameObject SoundFireFX = Instantiate(ExploisionFXPrefab, bomb.transform.position, Quaternion.identity) as GameObject;
+            Instantiate(ExploisionFXPrefab, bomb.transform.position, Quaternion.identity);
         }
         
         if(isPlasmaBomb){
             hits = explosionPlasmaHits;
-            GameObject SoundPlasmaFX = Instantiate(ExploisionFXPlasmaPrefab, bomb.transform.position, Quaternion.identity) as GameObject;
+            Instantiate(ExploisionFXPlasmaPrefab, bomb.transform.position, Quaternion.identity);
         }
 
         for(int i = 0; i < hits; i++){

@@ -68,7 +68,6 @@ public class EnemyManager : MonoBehaviour {
         endSpawn = false;
 
         levelManager = GetComponent<LevelManager>();
-        PlayerData playerData = player.GetComponent<PlayerInfo>().GetPlayerData();
         LevelId = LevelManager.selectedLevelID; 
         setLevel(LevelId);
         
@@ -125,7 +124,7 @@ public class EnemyManager : MonoBehaviour {
             {
                 // Every FX prefab is placed on every Scalapendra point; the FX are destroyed
                 // together with the point's other children when that point's wave ends.
-                GameObject ScalapendrasFX = Instantiate(fx, ScalapendrasPoints[i].transform.localPosition, Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;
+                GameObject ScalapendrasFX = Instantiate(fx, ScalapendrasPoints[i].transform.localPosition, Quaternion.identity) as GameObject;
                 ScalapendrasFX.transform.SetParent(ScalapendrasPoints[i].transform);
                 ScalapendrasFX.transform.localPosition = new Vector3(0, 0, 0);
 
@@ -154,7 +153,7 @@ public class EnemyManager : MonoBehaviour {
                 // ScalapendrasAmount is a float, so a value of 2.5 spawns 3 per batch.
                 for (int i = 0; i < ScalapendrasAmount; i++)
                 {
-                    GameObject scalapendra = Instantiate(ScalapendraPrefab, ScalapendraPoint.position, Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;
+                    GameObject scalapendra = Instantiate(ScalapendraPrefab, ScalapendraPoint.position, Quaternion.identity) as GameObject;
                     EnemyAnimator scalapendraAnim = scalapendra.GetComponent<EnemyAnimator>();
 
 
@@ -336,7 +335,7 @@ public class EnemyManager : MonoBehaviour {
 
 
                     GameObject enemyPrefab = enemyPrefabs[id];
-                    GameObject enemy = Instantiate(enemyPrefab, spawnPoint, Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;
+                    GameObject enemy = Instantiate(enemyPrefab, spawnPoint, Quaternion.identity) as GameObject;
                     enemy.transform.LookAt(player);
 
                     EnemyHealth enemyHealth = enemy.GetComponent<EnemyHealth>();

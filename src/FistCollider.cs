@@ -17,7 +17,7 @@ public class FistCollider : MonoBehaviour
 		// Objects on layer 9 must carry EnemyHealth, or the GetComponent call returns null.
 		if (other.gameObject.layer == 9)
 		{
-			var instance = Instantiate(FistHitFX, other.contacts[0].point, Quaternion.identity) as GameObject;
+			Instantiate(FistHitFX, other.contacts[0].point, Quaternion.identity);
 
 			other.gameObject.GetComponent<EnemyHealth>().TakeDamage(attackDamage);
 			Dead();

@@ -327,7 +327,7 @@ public class Shop : MonoBehaviour
             isEquip = true;
 
             //***********************************************
-            GameObject item0 = (GameObject)Instantiate(EquipItemClosePrefab) as GameObject;
+            GameObject item0 = (GameObject)Instantiate(EquipItemClosePrefab);
             // SetParent keeps the world transform, which can distort the scale under a scaled
             // canvas. The next line resets it to 1.
             item0.transform.SetParent(EquipItemsContainer);
@@ -337,7 +337,7 @@ public class Shop : MonoBehaviour
             //**********************************************
             foreach (ShopGuard gun in shopGuards)
             {
-                GameObject item = (GameObject)Instantiate(EquipItemClosePrefab) as GameObject;
+                GameObject item = (GameObject)Instantiate(EquipItemClosePrefab);
                 item.transform.SetParent(EquipItemsContainer);
                 item.transform.localScale = new Vector3(1, 1, 1);
                 item.GetComponent<EquipItem>().shop = this;
@@ -362,7 +362,7 @@ public class Shop : MonoBehaviour
 
             foreach (ShopWeapon weapon in shopWeapons)
             {
-                GameObject item = (GameObject)Instantiate(ShopItemClosePrefab) as GameObject;
+                GameObject item = (GameObject)Instantiate(ShopItemClosePrefab);
                 item.transform.SetParent(ShopItemsContainer);
                 item.transform.localScale = new Vector3(1, 1, 1);
                 item.GetComponent<ShopItem>().shop = this;
@@ -380,7 +380,7 @@ public class Shop : MonoBehaviour
             //***************SHOP MINES*********
             foreach (ShopMine mine in shopMines)
             {
-                GameObject item = (GameObject)Instantiate(ShopItemClosePrefab) as GameObject;
+                GameObject item = (GameObject)Instantiate(ShopItemClosePrefab);
                 item.transform.SetParent(ShopItemsContainer);
                 item.transform.localScale = new Vector3(1, 1, 1);
                 item.GetComponent<ShopItem>().shop = this;
@@ -423,8 +423,6 @@ public class Shop : MonoBehaviour
                     {                        
                         if (itemChild.GetComponentInChildren<Toggle>().isOn)
                         {
-                            WeaponData weapon = playerData.weapons.Find(x => x.id == itemChild.weaponID);
-
                             int index = playerData.weapons.FindIndex((x => x.id == itemChild.weaponID));
                             playerData.weapons[index].active = true;
                         }

@@ -58,7 +58,7 @@ public class StarManager : MonoBehaviour {
     /// </summary>
     public void SpawnFairy()
     {
-        GameObject fairy =  Instantiate(fairyPrefab, spawnFairyPoint.position, Quaternion.identity) as GameObject; ;
+        GameObject fairy =  Instantiate(fairyPrefab, spawnFairyPoint.position, Quaternion.identity) as GameObject;
 
         fairy.GetComponent<Fairy>().player = player;
     }

@@ -54,7 +54,7 @@ public class UIManager : MonoBehaviour
     void Update ()
     {
 
-        if (playerHealth.currentHealth <= 0 && !GameOverStarted && playerHealth.currentHealth <= 0)
+        if (playerHealth.currentHealth <= 0 && !GameOverStarted)
        {
             
            GameOverStarted = true;
