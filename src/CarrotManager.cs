@@ -24,22 +24,22 @@ public class CarrotManager : MonoBehaviour {
             // spawnDelay.
             yield return new WaitForSeconds(Random.Range(30f, spawnDelay));
             int i = Random.Range(0, carrotPoints.Length);
-            int starsCount = 0;
-            //stars count
-            foreach (Transform starPoint in carrotPoints)
+            int carrotsCount = 0;
+            //carrots count
+            foreach (Transform carrotPoint in carrotPoints)
             {
                 // Any occupied point blocks spawning, so at most one carrot exists across all
                 // points.
-                if(starPoint.childCount > 0)
+                if(carrotPoint.childCount > 0)
                 {
-                    starsCount++;
+                    carrotsCount++;
                 }
             }
 
 
             // A tick that picks an occupied point, or finds a carrot anywhere, spawns nothing and
             // waits again.
-            if (carrotPoints[i].childCount == 0 && starsCount == 0)
+            if (carrotPoints[i].childCount == 0 && carrotsCount == 0)
             {
 
                 GameObject carrot = Instantiate(carrotPrefab) as GameObject;

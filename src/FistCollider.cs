@@ -8,7 +8,7 @@ public class FistCollider : MonoBehaviour
 	/// collisions reported before then count.
 	/// </summary>
 	private float LifeTime = 0.001f;
-	private float RespawnTime;
+	private float AliveTime;
 	public int attackDamage;
 	public GameObject FistHitFX;
 
@@ -27,8 +27,8 @@ public class FistCollider : MonoBehaviour
 	//жЪіСИђтЈЦ№╝їself destroy
 	void Update()
 	{
-		RespawnTime += Time.deltaTime;
-		if(RespawnTime > LifeTime)
+		AliveTime += Time.deltaTime;
+		if(AliveTime > LifeTime)
 		{
 			Dead();
 		}

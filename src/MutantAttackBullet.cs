@@ -6,7 +6,7 @@ public class MutantAttackBullet : MonoBehaviour
 	public float endDamage = 1f;
 	public SphereCollider sphereCollider;
 	public ParticleEmitter GroundEmitter;
-	private float RespawnTime;
+	private float AliveTime;
 	public int attackDamage;
 	public float damageDelay;
 	private float damageDelayTimer;
@@ -48,8 +48,8 @@ public class MutantAttackBullet : MonoBehaviour
 		}
 		
 		// The object is destroyed after LifeTime seconds, independent of the damage window.
-		RespawnTime += Time.deltaTime;
-		if(RespawnTime > LifeTime)
+		AliveTime += Time.deltaTime;
+		if(AliveTime > LifeTime)
 		{
 			Dead();
 		}

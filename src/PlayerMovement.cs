@@ -8,7 +8,7 @@ public class PlayerMovement : MonoBehaviour
 	Animator anim;                      // Reference to the animator component.
 	Rigidbody playerRigidBody;          // Reference to the player's rigidbody.
 	int floorMask;                      // A layer mask so that a ray can be cast just at gameobjects on the floor layer.
-	float camRayLegth = 100f;           // The length of the ray from the camera into the scene.
+	float camRayLength = 100f;           // The length of the ray from the camera into the scene.
 	
 	
 	void Awake ()
@@ -47,16 +47,16 @@ public class PlayerMovement : MonoBehaviour
 		
 		// Only Floor colliders within 100 units count. If the ray misses, the previous facing is
 		// kept.
-		if(Physics.Raycast (camRay, out floorHit, camRayLegth, floorMask))
+		if(Physics.Raycast (camRay, out floorHit, camRayLength, floorMask))
 		{
 			Vector3 playerToMouse = floorHit.point - transform.position;
 			
 			// Flattening the offset limits the player to turning about the vertical axis.
 			playerToMouse.y = 0f;
 			
-			Quaternion newRotaion = Quaternion.LookRotation (playerToMouse);
+			Quaternion newRotation = Quaternion.LookRotation (playerToMouse);
 			
-			playerRigidBody.MoveRotation (newRotaion);
+			playerRigidBody.MoveRotation (newRotation);
 		}
 	}
 	void Animating (float h, float v)

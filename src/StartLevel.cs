@@ -162,22 +162,22 @@ public class StartLevel : MonoBehaviour
     public void SelectLevelScene(int levelId)
     {
         string str = string.Empty;
-        string[] levelMasive;
+        string[] levelLines;
         TextAsset data = Resources.Load("levels") as TextAsset;
         string levels = data.text;
-        levelMasive = levels.Split('\n');
+        levelLines = levels.Split('\n');
 
-        for (int i = 1; i < levelMasive.Length; i++)
+        for (int i = 1; i < levelLines.Length; i++)
         {
-            if (levelMasive[i] != string.Empty)
+            if (levelLines[i] != string.Empty)
             {
 
                 // The first field is the level id, and a non-numeric value throws. If several
                 // lines match, the last one is used.
-                if ((int.Parse(levelMasive[i].Split(',')[0])) == levelId)
+                if ((int.Parse(levelLines[i].Split(',')[0])) == levelId)
                 {
 
-                    str = levelMasive[i];
+                    str = levelLines[i];
                 }
             }
 

@@ -166,8 +166,8 @@ public class UIManager : MonoBehaviour
     public void setPlayerData()
     {
         
-        PlayerInfo playerdata = playerHealth.GetComponent<PlayerInfo>(); 
-        PlayerData tempPlayerData = playerdata.GetPlayerData();
+        PlayerInfo playerInfo = playerHealth.GetComponent<PlayerInfo>(); 
+        PlayerData tempPlayerData = playerInfo.GetPlayerData();
         foreach (WeaponData weapon in tempPlayerData.weapons)
         {
             if (weapon.active == true)
@@ -198,7 +198,7 @@ public class UIManager : MonoBehaviour
         // Index 0 holds fire bombs and index 1 holds plasma bombs, matching BombController.Start.
         tempPlayerData.mines[0].count  = bombController.fireBombCount;
         tempPlayerData.mines[1].count = bombController.plasmaBombCount;
-        playerdata.SetPlayerData(tempPlayerData);
+        playerInfo.SetPlayerData(tempPlayerData);
 
 
 
