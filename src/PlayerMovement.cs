@@ -8,7 +8,7 @@ public class PlayerMovement : MonoBehaviour
 	Animator anim;                      // Reference to the animator component.
 	Rigidbody playerRigidBody;          // Reference to the player's rigidbody.
 	int floorMask;                      // A layer mask so that a ray can be cast just at gameobjects on the floor layer.
-	float camRayLength = 100f;           // The length of the ray from the camera into the scene.
+	float camRayLength = 100f;          // The length of the ray from the camera into the scene.
 	
 	
 	void Awake ()
